@@ -1,0 +1,6 @@
+using UnityEngine;
+using Amazon.IAP.Common.Json;
+
+public class AmazonIAPEventListener : MonoBehaviour {
+
+}

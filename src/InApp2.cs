@@ -1,0 +1,20 @@
+using UnityEngine;
+
+public class InApp2 : MonoBehaviour 
+{
+	// Use this for initialization
+	void Start () {
+	
+	}
+	
+	// Update is called once per frame
+	void Update () {
+	
+	}
+	
+	public void OpenEvent() {
+	}
+	
+	public void CloseEvent() {
+	}
+}
