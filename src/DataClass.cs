@@ -23,6 +23,12 @@ public class struct_Item
     public int dayNotification;
 }
 
+public class struct_ItemDressed
+{
+	public string itemName;
+	public int category;
+}
+
 public class Category
 {
     public string name;
