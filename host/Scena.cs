@@ -62,11 +62,15 @@ public class Scena
 	{
 		GameObject go = GameObject.Find(name);
 		if (go == null) { Console.WriteLine(name + " is not there."); return; }
-		Vector3 p = Camera.main.WorldToScreenPoint(go.collider != null ? go.collider.bounds.center : go.transform.position);
-		if (p.x < 0 || p.y < 0 || p.x > Screen.width || p.y > Screen.height) { Console.WriteLine(name + " is off the screen."); return; }
+		// Its middle, or else the first point of its box, row by row, that nothing covers.
+		Bounds b = go.collider != null ? go.collider.bounds : new Bounds(go.transform.position, Vector3.zero);
+		Vector3[] points = new[] { b.center }.Concat(Enumerable.Range(0, 81).Select(i => b.min + Vector3.Scale(b.size, new Vector3(0.05f + i % 9 * 0.1125f, 0.05f + i / 9 * 0.1125f, 0)))).ToArray();
+		Func<Vector3, bool> onScreen = w => { Vector3 q = Camera.main.WorldToScreenPoint(w); return q.x >= 0 && q.y >= 0 && q.x <= Screen.width && q.y <= Screen.height; };
 		RaycastHit hit;
-		if (Physics.Raycast(Camera.main.ScreenPointToRay(p), out hit, 500) && hit.collider.gameObject != go)
-			Console.WriteLine(name + " is covered by " + hit.collider.name + ".");
+		Func<Vector3, bool> free = w => onScreen(w) && (!Physics.Raycast(Camera.main.ScreenPointToRay(Camera.main.WorldToScreenPoint(w)), out hit, 500) || hit.collider.gameObject == go);
+		if (!points.Any(onScreen)) { Console.WriteLine(name + " is off the screen."); return; }
+		Vector3 p = Camera.main.WorldToScreenPoint(points.FirstOrDefault(free));
+		if (!points.Any(free)) { p = Camera.main.WorldToScreenPoint(points.First(onScreen)); Console.WriteLine(name + " is covered."); }
 		Input.Press(p);
 		Engine.Frame(frame);
 		for (int i = 1; i <= 10 && (dx != 0 || dy != 0); i++)
@@ -334,7 +338,7 @@ public class Scena
 		string[] codes = { "_en", "_srb", "_kor", "_ar" };
 		for (int i = 0; i < codes.Length; i++)
 		{
-			GameObject b = Obj(codes[i], slider, 0, 3 - i * 1.5f, 0, 3, 1);
+			GameObject b = Obj(codes[i], slider, 5, 2.8f - i * 1.2f, 0, 3, 1);
 			b.AddComponent<SpriteRenderer>().sprite = new Sprite("Zastava" + codes[i]);
 			b.AddComponent<BoxCollider>();
 			b.layer = 11;
