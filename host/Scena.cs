@@ -93,7 +93,7 @@ public class Scena
 		GameObject go = Named(name);
 		if (go == null) { Console.WriteLine(name + " is not there."); return; }
 		Vector3 s = Camera.main.WorldToScreenPoint(go.transform.position);
-		Console.WriteLine(name + ": " + (go.activeInHierarchy ? "shown" : "hidden") + (go.activeSelf ? "" : " (off)") + ", at " + go.transform.position + ", screen (" + (int)s.x + ", " + (int)s.y + ")");
+		Console.WriteLine(name + ": " + (go.activeInHierarchy ? "shown" : "hidden") + (go.activeSelf ? "" : " (off)") + ", at " + go.transform.position + ", screen (" + (int)s.x + ", " + (int)s.y + "), turned " + go.transform.rotation.eulerAngles);
 		TextMesh t = go.GetComponent<TextMesh>();
 		if (t != null) Console.WriteLine("  text \"" + t.text + "\"" + (t.font != null ? " in " + t.font.name : ""));
 		Renderer r = go.renderer;

@@ -25,8 +25,8 @@ public class struct_Item
 
 public class struct_ItemDressed
 {
-	public string itemName;
-	public int category;
+    public string itemName;
+    public int category;
 }
 
 public class Category
