@@ -95,7 +95,7 @@ public class Scena
 		Vector3 s = Camera.main.WorldToScreenPoint(go.transform.position);
 		Console.WriteLine(name + ": " + (go.activeInHierarchy ? "shown" : "hidden") + (go.activeSelf ? "" : " (off)") + ", at " + go.transform.position + ", screen (" + (int)s.x + ", " + (int)s.y + "), turned " + go.transform.rotation.eulerAngles);
 		TextMesh t = go.GetComponent<TextMesh>();
-		if (t != null) Console.WriteLine("  text \"" + t.text + "\"" + (t.font != null ? " in " + t.font.name : ""));
+		if (t != null) Console.WriteLine("  text \"" + t.text + "\"" + (t.font != null ? " in " + t.font.name : "") + ", size " + t.characterSize);
 		Renderer r = go.renderer;
 		if (r != null)
 			Console.WriteLine("  renderer " + (r.enabled ? "on" : "off") + string.Concat(r.sharedMaterials.Where(m => m != null).Select(m => ", material " + m.name

@@ -199,13 +199,12 @@ namespace UnityEngine
 	public struct WebCamDevice
 	{
 		public string name;
-		public bool isFrontFacing;
 	}
 
 	// The stand-in phone's cameras: a back and a front one, each giving blank frames.
 	public class WebCamTexture : Texture
 	{
-		public static WebCamDevice[] devices = { new WebCamDevice { name = "Back camera" }, new WebCamDevice { name = "Front camera", isFrontFacing = true } };
+		public static WebCamDevice[] devices = { new WebCamDevice { name = "Back camera" }, new WebCamDevice { name = "Front camera" } };
 		public int requestedWidth, requestedHeight;
 		public bool isPlaying;
 		public string deviceName;
