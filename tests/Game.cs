@@ -9,7 +9,9 @@ using Xunit;
 class Game
 {
 	public const string Play = "tap Interfejs splash ekran_1";
-	public readonly string Dir = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString());
+	static readonly string Root = Path.Combine(Path.GetTempPath(), "dressup-tests");
+	static Game() { if (Directory.Exists(Root)) Directory.Delete(Root, true); }
+	public readonly string Dir = Path.Combine(Root, Guid.NewGuid().ToString());
 	public readonly StringWriter Log = new StringWriter();
 	public Scena S;
 
