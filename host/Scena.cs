@@ -2,7 +2,7 @@ using System;
 using System.Linq;
 using UnityEngine;
 
-// The engine's part: loads the scene that the scripts look up (../shared/scene-inventory.md), built in code, and plays it by the player's commands.
+// The engine's part: loads the scene that the scripts look up (the objects they find by name or tag, their components, clips and inspector fields), built in code, and plays it by the player's commands.
 public class Scena
 {
 	const float frame = 1 / 30f;

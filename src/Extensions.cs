@@ -13,7 +13,7 @@ public static class Extensions {
 	// povecava slova dok tekst staje u dugme (roditelj)
 	public static void AdjustFontSize(this TextMesh textMesh, bool width, bool height){
 		Transform dugme = textMesh.transform.parent;
-		Bounds granica = dugme.renderer != null ? dugme.renderer.bounds : dugme.collider.bounds;
+		Bounds granica = dugme.renderer.bounds;
 		float korak = textMesh.characterSize * 0.1f;
 		while(staje(textMesh.renderer.bounds, granica, width, height)){
 			textMesh.characterSize += korak;

@@ -8,7 +8,6 @@ public class RotateGirl : MonoBehaviour {
 	private bool okrece;
 
 	public Vector3 Target {
-		get { return target; }
 		set { target = value; }
 	}
 

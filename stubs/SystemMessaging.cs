@@ -1,13 +1,11 @@
-// Stands in for the SystemMessaging native plugin: the device's internet check and its native message box.
-using System.Linq;
-using System.Net.NetworkInformation;
+// Stands in for the SystemMessaging native plugin: the device's internet check and its native message box. The stand-in phone is always online.
 using UnityEngine;
 
 public static class SystemMessaging
 {
 	public static bool CheckForInternetConnection()
 	{
-		return NetworkInterface.GetAllNetworkInterfaces().Any(n => n.OperationalStatus == OperationalStatus.Up && n.NetworkInterfaceType != NetworkInterfaceType.Loopback);
+		return true;
 	}
 
 	public static class Show

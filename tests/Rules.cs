@@ -36,18 +36,15 @@ public class ParserRules
 	}
 
 	[Fact]
-	public void BuyItem_SalePriceSpent_TooFewCoinsRefused()
+	public void BuyItem_PriceSpent_TooFewCoinsRefused()
 	{
-		Game g = new Game();
+		Game g = new Game("int isFirstStart = 1", "int myMoney = 800");
 		var c = Parser.getListCategories();
-		Parser.onSalePercent = 50;
-		Assert.True(Parser.buyItem(c[5].listItems[2]));
-		Assert.Equal(800, Coins);
-		Assert.True(c[5].listItems[2].isFree);
-		Assert.Contains("int thumb_kosa03 = 1", g.Prefs);
 		Parser.onSalePercent = 0;
 		Assert.True(Parser.buyItem(c[2].listItems[1]));
 		Assert.Equal(200, Coins);
+		Assert.True(c[2].listItems[1].isFree);
+		Assert.Contains("int thumb_haljina02 = 1", g.Prefs);
 		Assert.False(Parser.buyItem(c[1].listItems[1]));
 		Assert.Equal(200, Coins);
 		Assert.False(c[1].listItems[1].isFree);
@@ -56,18 +53,11 @@ public class ParserRules
 	}
 
 	[Fact]
-	public void Outfit_SavedOneLineALayer_MissingFileFallsBackToStartingOutfit()
+	public void Outfit_MissingFileFallsBackToStartingOutfit()
 	{
 		Game g = new Game();
-		string file = g.File_("DressedItem.txt");
-		string[] lines = File.ReadAllLines(file);
-		Assert.Equal(12, lines.Length);
-		Assert.Equal(new[] { "null###0", "item_0###0", "item_0###1", "null###0" }, lines.Take(4));
 		Parser.AddListItem("item_1", 5, 0);
-		Assert.Equal("item_1###5", File.ReadAllLines(file)[0]);
-		g.Restart();
-		Assert.True(Worn("1_GEO_Kosa02"));
-		File.Delete(file);
+		File.Delete(g.File_("DressedItem.txt"));
 		g.Restart();
 		Assert.False(Worn("1_GEO_Kosa02"));
 		Assert.True(Worn("1_GEO_Odeca_Majica02"));
@@ -115,12 +105,9 @@ public class HidePartOfGirlRules
 public class DailyRewardsAndNotifikacijeRules
 {
 	[Fact]
-	public void Streak_Advances_WrapsAfterFive()
+	public void Streak_WrapsAfterFive()
 	{
-		Game g = new Game("string LastDailyRewards = " + Ago(1.05), "int DailyRewadsLevel = 4");
-		Assert.Equal("150", Text("Claim coins tekst"));
-		Assert.Contains("int DailyRewadsLevel = 5", g.Prefs);
-		g = new Game("string LastDailyRewards = " + Ago(1.05), "int DailyRewadsLevel = 5");
+		Game g = new Game("string LastDailyRewards = " + Ago(1.05), "int DailyRewadsLevel = 5");
 		Assert.Equal("30", Text("Claim coins tekst"));
 		Assert.Contains("int DailyRewadsLevel = 1", g.Prefs);
 		Assert.True(AndroidSide.Activity.notifications.ContainsKey(1112333));

@@ -30,7 +30,6 @@ namespace UnityEngine
 		internal bool playing, fresh;
 		internal QueueMode? queued;
 		public string name { get { return clip.name; } }
-		public float length { get { return clip.length; } }
 		public float normalizedTime { get { return time / clip.length; } set { time = value * clip.length; } }
 
 		internal void Begin() { playing = true; fresh = true; }

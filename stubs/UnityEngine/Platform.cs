@@ -7,11 +7,11 @@ using BigGustave;
 
 namespace UnityEngine
 {
-	public enum KeyCode { None, Escape }
-	public enum DeviceOrientation { Unknown, Portrait, PortraitUpsideDown, LandscapeLeft, LandscapeRight }
+	public enum KeyCode { Escape }
+	public enum DeviceOrientation { LandscapeLeft, LandscapeRight }
 	public enum RuntimePlatform { Android }
-	public enum TextureFormat { RGB24, ARGB32 }
-	public enum TouchScreenKeyboardType { Default, ASCIICapable }
+	public enum TextureFormat { RGB24 }
+	public enum TouchScreenKeyboardType { ASCIICapable }
 
 	// Fed by the host: a press, moves and a release of the one finger, and the back key.
 	public static class Input
@@ -151,8 +151,8 @@ namespace UnityEngine
 
 	public class Texture : Object
 	{
-		public virtual int width { get; set; }
-		public virtual int height { get; set; }
+		public int width { get; set; }
+		public int height { get; set; }
 	}
 
 	public class Texture2D : Texture
@@ -162,7 +162,6 @@ namespace UnityEngine
 		public Texture2D(int width, int height, TextureFormat format, bool mipmap) : this(width, height) { }
 		void Resize(int w, int h) { width = w; height = h; pixels = new Color[w * h]; }
 
-		public Color[] GetPixels() { return (Color[])pixels.Clone(); }
 		public void SetPixels(Color[] colors) { Array.Copy(colors, pixels, Math.Min(colors.Length, pixels.Length)); }
 		// The screen is a blank (black) frame: no picture is drawn.
 		public void ReadPixels(Rect source, int x, int y)
