@@ -98,14 +98,14 @@ public class FacebookManager : MonoBehaviour
 		if(FB.IsLoggedIn)
 		{
 			otisaoDaLajkuje = true;
+			stranica = "Stranica";
+			IDstranice = "YOUR_FACEBOOK_PAGE_ID";
+			nagrada = 500;
 			PlayerPrefs.SetInt("otisaoDaLajkuje",nagrada);
 			PlayerPrefs.SetString("IDstranice",IDstranice);
 			PlayerPrefs.SetString("stranica",stranica);
 			PlayerPrefs.Save();
 
-			stranica = "Stranica";
-			IDstranice = "YOUR_FACEBOOK_PAGE_ID";
-			nagrada = 500;
 			StartCoroutine(otvaranjeStranice("https://www.facebook.com/pages/Example-Page/YOUR_FACEBOOK_PAGE_ID"));
 		}
 		else

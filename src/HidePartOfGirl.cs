@@ -57,7 +57,7 @@ public class HidePartOfGirl : MonoBehaviour {
 	{
 		foreach(string meshName in arrPartsName)
 		{
-			if(dicPartsGirl.ContainsKey(meshName))
+			if(dicPartsGirl != null && dicPartsGirl.ContainsKey(meshName))
 			{
 				PartGirl part = dicPartsGirl[meshName];
 				if(part.numOfHide == 0 ) // IF NOT HAVE HIDE A PIECE SET ACTIVE = TRUE;

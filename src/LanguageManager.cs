@@ -240,6 +240,14 @@ public class LanguageManager : MonoBehaviour {
 		lang_play.TextMesh().text = LanguageManager.play;
 		lang_play.TextMesh().AdjustFontSize(true, true);
 		
+		lang_removeAds.TextMesh().characterSize=0.01f;
+		lang_removeAds.TextMesh().text = LanguageManager.removeAds;
+		lang_removeAds.TextMesh().AdjustFontSize(true, true);
+		
+		lang_restore.TextMesh().characterSize=0.01f;
+		lang_restore.TextMesh().text = LanguageManager.restore;
+		lang_restore.TextMesh().AdjustFontSize(true, true);
+		
 		lang_collect.TextMesh().characterSize= 0.01f;
 		lang_collect.TextMesh().text =	LanguageManager.collect;
 		lang_collect.TextMesh().AdjustFontSize(true, true);

@@ -885,6 +885,7 @@ public class MainClass : MonoBehaviour {
 		if(obj == null){
 			listGameObject.Insert(kategorija, tempObj);
 			Debug.Log("FBX/"+tempItem.model + " ne posoji u resursima");
+			setAllSpeed(1);
 			yield break;
 		}
 		GameObject temp = Instantiate (obj) as GameObject;
@@ -1034,6 +1035,7 @@ public class MainClass : MonoBehaviour {
 		shareIkone.animation.Play("Share ikone dolaze");
 		
 		yield return new WaitForSeconds(1.0f);
+		Destroy(okvirSlika.transform.GetChild(0).renderer.material.mainTexture);
 		screenShotChild.transform.parent.gameObject.SetActive(true);
 		if(freeCoins != null){
 			freeCoins.SetActive(true);
@@ -1112,6 +1114,7 @@ public class MainClass : MonoBehaviour {
 			Directory.CreateDirectory (dataPathScreenshoot);
 		//Encode texture into PNG
 		byte[] bytes = texture.EncodeToPNG();
+		Destroy(texture);
 		
 		bool exists = true;
 		while (exists) {

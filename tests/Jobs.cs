@@ -36,6 +36,8 @@ public class Jobs
 		Game g = new Game();
 		g.Run("tap ButtonLanguage", "tap _srb");
 		Assert.Equal("Играј", Text("Play"));
+		Assert.Equal("Уклони рекламе", Text("RemoveAds"));
+		Assert.Equal("Врати куповине", Text("Restore"));
 		Assert.Equal("FallBack", O("Play").GetComponent<TextMesh>().font.name);
 		Assert.Equal("Zastava_srb", O("ButtonLanguage").GetComponent<SpriteRenderer>().sprite.name);
 		g.Restart();
