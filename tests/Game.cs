@@ -30,8 +30,8 @@ class Game
 	public Game Run(params string[] lines) { foreach (string l in lines) S.Run(l); return this; }
 	public void Restart() { S.Run("quit"); Start(); }
 	public string Out => Log.ToString();
-	public string File_(string name) => Path.Combine(Dir, name);
-	public string Prefs => File.ReadAllText(File_("prefs.txt"));
+	public string SaveFile(string name) => Path.Combine(Dir, name);
+	public string Prefs => File.ReadAllText(SaveFile("prefs.txt"));
 
 	public static GameObject O(string name) => Scena.Named(name);
 	public static string Text(string name) => O(name).GetComponent<TextMesh>().text;

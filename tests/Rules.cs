@@ -6,7 +6,7 @@ using UnityEngine;
 using Xunit;
 using static Game;
 
-// The rules the jobs rest on, and their error paths, grouped per class.
+// The rules the player's actions rest on, and their error paths, grouped per class.
 public class ParserRules
 {
 	[Fact]
@@ -57,7 +57,7 @@ public class ParserRules
 	{
 		Game g = new Game();
 		Parser.AddListItem("item_1", 5, 0);
-		File.Delete(g.File_("DressedItem.txt"));
+		File.Delete(g.SaveFile("DressedItem.txt"));
 		g.Restart();
 		Assert.False(Worn("1_GEO_Kosa02"));
 		Assert.True(Worn("1_GEO_Odeca_Majica02"));

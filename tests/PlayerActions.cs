@@ -5,8 +5,8 @@ using UnityEngine;
 using Xunit;
 using static Game;
 
-// One test a job of issue 7, played through the host's scene with the player's commands.
-public class Jobs
+// One test for each thing the player does, played through the host's scene with the player's commands.
+public class PlayerActions
 {
 	class PaidActivity : AndroidSide.Activity
 	{
@@ -125,11 +125,11 @@ public class Jobs
 		Assert.True(Worn("1_GEO_Torba09"));
 		Assert.Equal("HolderTorbicaRame", O("1_GEO_Torba09").transform.parent.gameObject.name);
 		Assert.True(O("DUGMICI dressup malecki_14").renderer.enabled);
-		Assert.Equal("item_0###4", File.ReadAllLines(g.File_("DressedItem.txt"))[4]);
+		Assert.Equal("item_0###4", File.ReadAllLines(g.SaveFile("DressedItem.txt"))[4]);
 		g.Run("tap DUGMICI dressup malecki_14");
 		Assert.False(Worn("1_GEO_Torba09"));
 		Assert.False(O("DUGMICI dressup malecki_14").renderer.enabled);
-		Assert.Equal("null###0", File.ReadAllLines(g.File_("DressedItem.txt"))[4]);
+		Assert.Equal("null###0", File.ReadAllLines(g.SaveFile("DressedItem.txt"))[4]);
 		g.Restart();
 		Assert.False(Worn("1_GEO_Torba09"));
 	}
@@ -170,7 +170,7 @@ public class Jobs
 	public void Photo_ShutterWritesPngShownInTheFrame_FrameCloses()
 	{
 		Game g = new Game().Run(Play, "tap ScreenShot", "tap Interfejs splash ekran_3", "wait 2");
-		byte[] png = File.ReadAllBytes(g.File_("Screenshot0.png"));
+		byte[] png = File.ReadAllBytes(g.SaveFile("Screenshot0.png"));
 		Assert.Equal(new byte[] { 137, 80, 78, 71, 13, 10, 26, 10 }, png.Take(8));
 		Assert.Equal(720, (png[20] << 24) | (png[21] << 16) | (png[22] << 8) | png[23]);
 		Assert.Equal(720, O("SLIKA textura").renderer.material.mainTexture.height);
@@ -181,14 +181,14 @@ public class Jobs
 		Near(12, O("okvir slike").transform.position.y);
 		Assert.True(O("Interfejs splash ekran_3").activeSelf);
 		g.Run("tap Interfejs splash ekran_3", "wait 2");
-		Assert.True(File.Exists(g.File_("Screenshot1.png")));
+		Assert.True(File.Exists(g.SaveFile("Screenshot1.png")));
 	}
 
 	[Fact]
 	public void Gallery_PhotoCopiedWithToast()
 	{
 		Game g = new Game().Run(Play, "tap ScreenShot", "tap Interfejs splash ekran_3", "wait 2", "tap Share ikone_3");
-		Assert.Equal(File.ReadAllBytes(g.File_("Screenshot0.png")), File.ReadAllBytes(g.File_("Gallery/Screenshot0.png")));
+		Assert.Equal(File.ReadAllBytes(g.SaveFile("Screenshot0.png")), File.ReadAllBytes(g.SaveFile("Gallery/Screenshot0.png")));
 		Assert.Contains("Toast: Image saved to gallery", g.Out);
 	}
 
@@ -200,13 +200,13 @@ public class Jobs
 		g.Run("tap GetTastature", "type Look at her", "enter");
 		Assert.False(O("HolderTextInput").activeSelf);
 		Assert.Contains("granted email,publish_actions", g.Out);
-		string post = Directory.GetFiles(g.File_("facebook"), "*.txt").Single();
+		string post = Directory.GetFiles(g.SaveFile("facebook"), "*.txt").Single();
 		Assert.Equal("Look at her", File.ReadAllText(post));
-		Assert.Equal(File.ReadAllBytes(g.File_("Screenshot0.png")), File.ReadAllBytes(Path.ChangeExtension(post, "png")));
+		Assert.Equal(File.ReadAllBytes(g.SaveFile("Screenshot0.png")), File.ReadAllBytes(Path.ChangeExtension(post, "png")));
 		g.Run("tap Share ikone_1", "tap Share ikone_2");
-		Assert.Contains("Share to Twitter: " + g.File_("Screenshot0.png"), g.Out);
+		Assert.Contains("Share to Twitter: " + g.SaveFile("Screenshot0.png"), g.Out);
 		Assert.Contains("\"Look at her\"", g.Out.Substring(g.Out.IndexOf("Share to Twitter")));
-		Assert.Contains("Share to Instagram: " + g.File_("Screenshot0.png"), g.Out);
+		Assert.Contains("Share to Instagram: " + g.SaveFile("Screenshot0.png"), g.Out);
 		Assert.Contains("\"" + LanguageManager.shareTextInstagram + "\"", g.Out);
 	}
 
