@@ -38,7 +38,7 @@ public class FacebookManager : MonoBehaviour
 			Debug.Log ("Ulogovan: " + Ulogovan);
 		}
 
-		likeFacebook=GameObject.Find ("LikeFacebook").gameObject;
+		likeFacebook=GameObject.Find ("LikeFacebook");
 		SetActiveLikeFacebook(false);
 	}
 	public void SetActiveLikeFacebook(bool flag)
@@ -240,7 +240,7 @@ public class FacebookManager : MonoBehaviour
 
 			FB.API("/me/permissions", Facebook.HttpMethod.GET, delegate(FBResult response) 
 		    {
-				Debug.Log(response.Text.ToString());
+				Debug.Log(response.Text);
 				var dictionaryPermissions = Facebook.MiniJSON.Json.Deserialize(response.Text) as Dictionary<string, object>;
 				var permissions = dictionaryPermissions["data"];
 				bool findPublishAction = true;

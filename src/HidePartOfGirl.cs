@@ -39,7 +39,7 @@ public class HidePartOfGirl : MonoBehaviour {
 			{	
 				if(bodyGirl == null) // ONE TIME IN GAME APP
 				{
-					bodyGirl = GameObject.Find(imeObjektaDevojke).gameObject;
+					bodyGirl = GameObject.Find(imeObjektaDevojke);
 				}
 				
 				PartGirl partGirl = getPartGirl(part);

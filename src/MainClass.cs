@@ -81,7 +81,7 @@ public class MainClass : MonoBehaviour {
 		}
 		List<struct_ItemDressed> myListItemDressed = new List<struct_ItemDressed>();
 		foreach(struct_ItemDressed tempItem in Parser.listItemDressed){
-			myListItemDressed.Add((struct_ItemDressed)tempItem); //mycopy
+			myListItemDressed.Add(tempItem); //mycopy
 		}
 		foreach(struct_ItemDressed tempItem in myListItemDressed){
 			if(tempItem.itemName != "null"){
@@ -282,7 +282,7 @@ public class MainClass : MonoBehaviour {
 	}
 
 	private void PostaviText(){
-		((TextMesh)postText.transform.GetChild (0).GetComponent<TextMesh>()).text = WrapKeyboardText(keyboardText,postText.transform.GetChild (0).GetComponent<TextMesh>(),0.8f);
+		postText.transform.GetChild (0).GetComponent<TextMesh>().text = WrapKeyboardText(keyboardText,postText.transform.GetChild (0).GetComponent<TextMesh>(),0.8f);
 	}
 
 	void Update () {
@@ -866,12 +866,12 @@ public class MainClass : MonoBehaviour {
 		listGameObject.RemoveAt(kategorija);
 		if(!isIncialSetItem){
 			if(kategorija != 0 && kategorija != 4 && kategorija != 8){
-				listParticles[kategorija].gameObject.particleSystem.Emit(30);
+				listParticles[kategorija].particleSystem.Emit(30);
 				if (kategorija == 1) {
-					listParticles[0].gameObject.particleSystem.Emit(30);
+					listParticles[0].particleSystem.Emit(30);
 				}else if(kategorija == 3){
-					listParticles[0].gameObject.particleSystem.Emit(30);
-					listParticles[2].gameObject.particleSystem.Emit(30);
+					listParticles[0].particleSystem.Emit(30);
+					listParticles[2].particleSystem.Emit(30);
 				}
 			}
 			if(kategorija == 3){

@@ -144,7 +144,7 @@ public class Notifikacije : MonoBehaviour {
 	}
 	
 	IEnumerator ReciveNotification(int secDuration){
-		yield return new WaitForSeconds( (int) secDuration );
+		yield return new WaitForSeconds( secDuration );
 		CheckLocalNotification();
 	}
 
@@ -182,7 +182,7 @@ public class Notifikacije : MonoBehaviour {
 		GameObject.Find("Claim money_2").GetComponent<DailyRewards>().ShowDailyRewards(notifFireDate);
 	}
 	IEnumerator ReciveNotificationDailyRewards(int secDuration){
-		yield return new WaitForSeconds( (int) secDuration );
+		yield return new WaitForSeconds( secDuration );
 		ChecklNotificationDailyRewards();
 	}
 
