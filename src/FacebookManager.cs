@@ -182,8 +182,7 @@ public class FacebookManager : MonoBehaviour
 		var dictionary = Facebook.MiniJSON.Json.Deserialize(result.Text) as Dictionary<string, object>;
 		Debug.Log("juju: "+dictionary["paging"].ToString());
 		var odgovor = dictionary["data"];
-		List<object> array = new List<object>();
-		array = (List<object>)odgovor;
+		List<object> array = (List<object>)odgovor;
 		Debug.Log(array[0].ToString() +" --> " + array.Count);
 		for(int i = 0; i < array.Count; i++)
 		{

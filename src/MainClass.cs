@@ -183,23 +183,19 @@ public class MainClass : MonoBehaviour {
 
 
 	void SetResetDugmiciAccessories(){
-		int tempIndex = 8;//pomocna,shortlink
-		GameObject tempObj = listGameObject[tempIndex];
+		GameObject tempObj = listGameObject[8];
 		if(!tempObj.activeSelf || tempObj.name.Substring(0,5) == "empty"){
 			resetAccessories.transform.GetChild (0).renderer.enabled = false;
 		}
-		tempIndex = 7;//pomocna,shortlink
-		tempObj = listGameObject[tempIndex];
+		tempObj = listGameObject[7];
 		if(!tempObj.activeSelf || tempObj.name.Substring(0,5) == "empty"){
 			resetAccessories.transform.GetChild (1).renderer.enabled = false;
 		}
-		tempIndex = 6;//pomocna,shortlink
-		tempObj = listGameObject[tempIndex];
+		tempObj = listGameObject[6];
 		if(!tempObj.activeSelf || tempObj.name.Substring(0,5) == "empty"){
 			resetAccessories.transform.GetChild (2).renderer.enabled = false;
 		}
-		tempIndex = 4;//pomocna,shortlink
-		tempObj = listGameObject[tempIndex];
+		tempObj = listGameObject[4];
 		if(!tempObj.activeSelf || tempObj.name.Substring(0,5) == "empty"){
 			resetAccessories.transform.GetChild (3).renderer.enabled = false;
 		}
@@ -222,8 +218,7 @@ public class MainClass : MonoBehaviour {
 		go_LeftMain.transform.parent.position = new Vector3(Camera.main.ScreenToWorldPoint(Vector3.zero).x,go_LeftMain.transform.parent.position.y,go_LeftMain.transform.parent.position.z);
 
 		ClearAllBackgrpunds();
-		int tempIndexBg = 0;
-		listBackgrounds [tempIndexBg].SetActive (true);
+		listBackgrounds [0].SetActive (true);
 
 
 
