@@ -7,7 +7,7 @@ public class HorizontalMultyScroll : MonoBehaviour {
 	public delegate void ClickAction(int index);
 	public static event ClickAction OnClicked;
 
-	private const int brojQuadova = 30;
+	public const int brojQuadova = 30;
 	private const float razmak = 1.6f;
 	private int[] indeksItema = new int[brojQuadova];
 	private int brojItema;

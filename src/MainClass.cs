@@ -801,7 +801,7 @@ public class MainClass : MonoBehaviour {
 		Debug.Log ("Dobili smo event " + ind);
 		struct_Item tempItem = Parser.getListCategories()[currentCategory].listItems[ind];
 		if(!tempItem.isFree){
-			GameObject.Find ("item0_" + (ind%30)).GetComponent<QuadItem>().showBuyButton(tempItem);
+			GameObject.Find ("item0_" + (ind%HorizontalMultyScroll.brojQuadova)).GetComponent<QuadItem>().showBuyButton(tempItem);
 		}else{
 			SoundManager.PlayClick();
 			scroller.resetBuyRendererInScrolls();
