@@ -365,7 +365,7 @@ public class LanguageManager : MonoBehaviour {
 	}
 	
 	
-	private static string MergeToString(string dText)
+	private static string ReverseString(string dText)
 	{
 		string reversed = String.Empty;
 		foreach (Char c in dText.Reverse())
