@@ -224,7 +224,7 @@ public class MainClass : MonoBehaviour {
 
 
 		GameObject shortSS = GameObject.Find ("ScreenShot");
-		shortSS.transform.parent.transform.parent.position = new Vector3(Camera.main.ScreenToWorldPoint(new Vector3(Screen.width, 0, 0)).x+0.45f,shortSS.transform.parent.transform.parent.position.y,shortSS.transform.parent.transform.parent.position.z);
+		shortSS.transform.parent.parent.position = new Vector3(Camera.main.ScreenToWorldPoint(new Vector3(Screen.width, 0, 0)).x+0.45f,shortSS.transform.parent.parent.position.y,shortSS.transform.parent.parent.position.z);
 		GameObject tempFree = GameObject.Find ("Free coins holder");
 		tempFree.SetActive (false);
 
